@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Torrimex.Navsuite.DataCommon;
-using Torrimex.Navsuite.GenericDataMigration;
 using Xunit;
 
 namespace Torrimex.Navsuite.GenericDataMigration.Tests
