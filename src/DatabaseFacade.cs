@@ -18,14 +18,15 @@ namespace Torrimex.Navsuite.DatabaseServer
         }
 
         /// <summary>
-        /// Loads 'dataSet' from 'dataFile'; where that is missing or can't be read, loads it from 'tempFile', the partial
-        /// write, and puts that in the place of 'dataFile', so that afterwards a valid 'dataFile' exists
+        /// Loads 'dataSet' from 'dataFile'; where that is missing or can't be read and 'tempFile', the partial write,
+        /// exists, loads it from 'tempFile' and puts that in the place of 'dataFile', so that afterwards a valid 'dataFile' exists
         /// </summary>
         /// <param name="dataSet"></param>
         /// <param name="dataFile"></param>
         /// <param name="tempFile"></param>
         /// <param name="schemaFile">read into 'dataSet' first, unless null</param>
-        /// <exception cref="System.Exception">Neither file could be read</exception>
+        /// <exception cref="System.Exception">'dataFile' could not be read, and 'tempFile' is missing (the error is
+        /// that of 'dataFile') or could not be read either</exception>
         public void SafeLoadDataSet(DataSet dataSet, string dataFile, string tempFile, string schemaFile)
         {
             if (schemaFile != null)
@@ -36,7 +37,7 @@ namespace Torrimex.Navsuite.DatabaseServer
             {
                 dataSet.ReadXml(dataFile);
             }
-            catch
+            catch when (File.Exists(tempFile))
             {
                 // Drop any rows read before the data file failed
                 dataSet.Clear();

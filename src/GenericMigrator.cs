@@ -75,7 +75,9 @@ namespace Torrimex.Navsuite.GenericDataMigration
                     message = string.Format("Ensured that a valid {0} exists", dataFile);
                     DataMigrationLogHelper.LogMessage(message);
                 }
-                catch
+                // A data file that is there but can neither be read nor recovered stops the
+                // migration with its error, rather than being kept as if it were valid.
+                catch when (!File.Exists(dataFile))
                 {
                     message = string.Format("Neither {0} nor {1} was found", dataFile, tempFile);
                     DataMigrationLogHelper.LogMessage(message);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Xml;
 using Torrimex.Navsuite.DataCommon;
 using Xunit;
 
@@ -56,6 +57,14 @@ namespace Torrimex.Navsuite.GenericDataMigration.Tests
             GenericMigrator.Migrate(from, to, DataType.Units);
 
             Assert.Equal(partial, File.ReadAllText(To("Units.xml")));
+        }
+
+        [Fact]
+        public void StopsWithTheErrorOfADataFileThatCannotBeReadOrRecovered()
+        {
+            File.WriteAllText(To("Units.xml"), "<Units><Unit>");
+
+            Assert.Throws<XmlException>(() => GenericMigrator.Migrate(from, to, DataType.Units));
         }
     }
 }
