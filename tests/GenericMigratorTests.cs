@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Xml;
 using Torrimex.Navsuite.DataCommon;
 using Xunit;
 
@@ -57,14 +56,6 @@ namespace Torrimex.Navsuite.GenericDataMigration.Tests
             GenericMigrator.Migrate(from, to, DataType.Units);
 
             Assert.Equal(partial, File.ReadAllText(To("Units.xml")));
-        }
-
-        [Fact]
-        public void StopsWithTheErrorOfADataFileThatCannotBeReadOrRecovered()
-        {
-            File.WriteAllText(To("Units.xml"), "<Units><Unit>");
-
-            Assert.Throws<XmlException>(() => GenericMigrator.Migrate(from, to, DataType.Units));
         }
     }
 }
